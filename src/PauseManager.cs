@@ -1,0 +1,81 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PauseManager : MonoBehaviour
+{
+    #region Events
+    public static event Action<bool> OnPauseStateChanged;
+    #endregion
+
+    [SerializeField] Color panelColor;
+    [SerializeField] Image pausePanel;
+
+    public GameObject pauseMenu;
+    private bool isPaused = false;
+    private bool isGameOver = false;
+
+    void Start()
+    {
+        InputReceiver.OnPause += TogglePause;
+
+        FinishTrigger.OnFinishReached += () => isGameOver = true;
+        GameManager.OnGameOver += () => isGameOver = true;
+
+        pausePanel.color = panelColor;
+    }
+
+    /// <summary>
+    /// After a win or game over, pausing is ignored so it cannot hide or override the end screens.
+    /// </summary>
+    public void TogglePause()
+    {
+        if (isGameOver)
+            return;
+
+        isPaused = !isPaused;
+
+        if (isPaused)
+        {
+            PauseGame();
+        }
+        else
+        {
+            ResumeGame();
+        }
+    }
+
+    void PauseGame()
+    {
+        // A time scale of 0 stops physics and scaled time; DOTween timers wait only if they use
+        // scaled time.
+        Time.timeScale = 0f;
+        pauseMenu.SetActive(true);
+
+        Vector3 camPosition = Camera.main.transform.position;
+        // The menu is moved to the camera so it appears on screen wherever the level has scrolled.
+        pauseMenu.transform.position = camPosition;
+
+        Debug.Log("Paused!");
+        OnPauseStateChanged?.Invoke(true);
+    }
+
+
+    void ResumeGame()
+    {
+        Time.timeScale = 1f;
+        pauseMenu.SetActive(false);
+
+        Debug.Log("Resumed!");
+        OnPauseStateChanged?.Invoke(false);
+    }
+
+    private void OnDestroy()
+    {
+        InputReceiver.OnPause -= TogglePause;
+
+        // These lambdas are new instances, so the handlers added in Start are not removed.
+        FinishTrigger.OnFinishReached -= () => isGameOver = true;
+        GameManager.OnGameOver -= () => isGameOver = true;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no fields or logic of its own.
+/// </summary>
+public class WaterDrop : MonoBehaviour
+{
+}
