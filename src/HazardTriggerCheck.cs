@@ -22,7 +22,7 @@ public class HazardTriggerCheck : MonoBehaviour
         }
 
         // Lights only kill a player in ghost form; other hazards kill in any state.
-        if (isLight && player.GetPlayerState() != PlayerState.Ghost)
+        if (isLight && player.GetPlayerState() != EPlayerState.Dodge)
         {
             return;
         }

@@ -78,7 +78,7 @@ public class PlayerController : MonoBehaviour
     private float moveValue;
     private float dodgeTimer;
     private float dodgeCooldownTimer;
-    private float invertedTimer;
+    private float invertedTimer = -0.5f;
     private float garlicSlowedSpeed;
 
     private BoxCollider2D standCollider;
@@ -134,7 +134,7 @@ public class PlayerController : MonoBehaviour
     private void CountdownTimer(float deltaTime)
     {
         dodgeTimer = Mathf.Clamp(dodgeTimer - deltaTime, 0, dodgeTime);
-        dodgeCooldownTimer = Mathf.Clamp(dodgeCooldownTimer - deltaTime, 0, dodgeCooldown);
+        dodgeCooldownTimer = Mathf.Clamp(dodgeCooldownTimer - deltaTime, 0, dodgeTime + dodgeCooldown);
         // The timer may go down to -0.5, which keeps the slow effect for half a second after the
         // controls stop being inverted.
         invertedTimer = Mathf.Clamp(invertedTimer - deltaTime, -0.5f, invertControlsDuration);

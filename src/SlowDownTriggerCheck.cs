@@ -7,7 +7,7 @@ public class SlowDownTriggerCheck : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D collision)
     {
         // Slows only for a ghost player.
-        if (collision.TryGetComponent<PlayerController>(out PlayerController player) && player.GetPlayerState() == PlayerState.Ghost)
+        if (collision.TryGetComponent<PlayerController>(out PlayerController player) && player.GetPlayerState() == EPlayerState.Dodge)
         {
             OnSlowDown?.Invoke();
         }
