@@ -47,7 +47,7 @@ namespace UnityEngine
         /// <summary>A prefab: an object kept out of the scene, whose components never wake.</summary>
         public static GameObject Prefab(string name) => new GameObject(name, false);
 
-        public static List<GameObject> FindAll(string name) => objects.FindAll(o => o.name == name && !o.destroyed);
+        public static List<GameObject> FindAll(string name) => objects.FindAll(o => o.name == name);
 
         public static void Step()
         {
@@ -88,8 +88,6 @@ namespace UnityEngine
         static void Load(int index)
         {
             foreach (var obj in objects.ToArray()) Remove(obj);
-            routines.Clear();
-            contacts.Clear();
             ActiveScene = new Scene { name = buildList[index].name, buildIndex = index };
             building = true;
             buildList[index].build();
@@ -172,11 +170,11 @@ namespace UnityEngine
         }
 
         internal static IEnumerable<T> Active<T>() where T : Component =>
-            objects.Where(o => o.activeInHierarchy && !o.destroyed).SelectMany(o => o.components.OfType<T>())
+            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>())
                 .Where(c => !(c is Behaviour b) || b.enabled);
 
         static bool IsLive(MonoBehaviour behaviour) =>
-            behaviour.awake && behaviour.enabled && !behaviour.gameObject.destroyed && behaviour.gameObject.activeInHierarchy;
+            behaviour.awake && behaviour.enabled && behaviour.gameObject.activeInHierarchy;
 
         static void Contacts()
         {
