@@ -52,7 +52,7 @@ public class InputReceiver : MonoBehaviour
 
         // After a death, movement actions are disabled while UI actions such as pause keep
         // working.
-        HazardTriggerCheck.OnPlayerDeath += () => playerControls.Movement.Disable();
+        HazardTriggerCheck.OnPlayerDeath += DisableMovement;
 
         moveAction = playerControls.Movement.Move;
     }
@@ -76,8 +76,10 @@ public class InputReceiver : MonoBehaviour
         playerControls.Movement.Dodge.performed -= ctx => OnDodge?.Invoke();
         playerControls.UI.Start.performed -= ctx => OnPause?.Invoke();
 
-        HazardTriggerCheck.OnPlayerDeath -= () => playerControls.Movement.Disable();
+        HazardTriggerCheck.OnPlayerDeath -= DisableMovement;
     }
+
+    private void DisableMovement() { playerControls.Movement.Disable(); }
 
 
 }

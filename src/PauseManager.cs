@@ -19,8 +19,8 @@ public class PauseManager : MonoBehaviour
     {
         InputReceiver.OnPause += TogglePause;
 
-        FinishTrigger.OnFinishReached += () => isGameOver = true;
-        GameManager.OnGameOver += () => isGameOver = true;
+        FinishTrigger.OnFinishReached += SetGameOver;
+        GameManager.OnGameOver += SetGameOver;
 
         pausePanel.color = panelColor;
     }
@@ -70,12 +70,13 @@ public class PauseManager : MonoBehaviour
         OnPauseStateChanged?.Invoke(false);
     }
 
+    void SetGameOver() { isGameOver = true; }
+
     private void OnDestroy()
     {
         InputReceiver.OnPause -= TogglePause;
 
-        // These lambdas are new instances, so the handlers added in Start are not removed.
-        FinishTrigger.OnFinishReached -= () => isGameOver = true;
-        GameManager.OnGameOver -= () => isGameOver = true;
+        FinishTrigger.OnFinishReached -= SetGameOver;
+        GameManager.OnGameOver -= SetGameOver;
     }
 }

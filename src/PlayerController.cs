@@ -97,11 +97,10 @@ public class PlayerController : MonoBehaviour
         InputReceiver.OnDodge += Dodge;
         InputReceiver.OnStartDucking += StartDucking;
         InputReceiver.OnStopDucking += StopDucking;
-        // This handler is a lambda, so the matching removal in OnDestroy does not remove it.
-        InputReceiver.OnMovementUpdated += ctx => moveValue = ctx;
-        PauseManager.OnPauseStateChanged += ctx => isPaused = ctx;
+        InputReceiver.OnMovementUpdated += SetMoveValue;
+        PauseManager.OnPauseStateChanged += SetPaused;
         // Reaching the finish blocks jump, dodge and duck input the same way a pause does.
-        FinishTrigger.OnFinishReached += () => isPaused = true;
+        FinishTrigger.OnFinishReached += HandleFinish;
 
         HazardTriggerCheck.OnPlayerDeath += HandleDeath;
         SlowDownTriggerCheck.OnSlowDown += HandleSlowDown;
@@ -141,13 +140,8 @@ public class PlayerController : MonoBehaviour
 
         animator.SetBool(animIsDodging, isDodging);
 
-        if (isInverted)
+        if (isInverted && invertedTimer <= 0)
         {
-            // While the controls are inverted, this returns early and skips the dodge-end check
-            // below.
-            if (invertedTimer > 0)
-                return;
-
             isInverted = false;
             OnPlayerRegainedControls?.Invoke();
         }
@@ -243,6 +237,12 @@ public class PlayerController : MonoBehaviour
             ResetSpeed();
         }
     }
+
+    private void SetMoveValue(float value) { moveValue = value; }
+
+    private void SetPaused(bool paused) { isPaused = paused; }
+
+    private void HandleFinish() { isPaused = true; }
 
     private void HandleDeath()
     {
@@ -348,8 +348,9 @@ public class PlayerController : MonoBehaviour
         InputReceiver.OnDodge -= Dodge;
         InputReceiver.OnStartDucking -= StartDucking;
         InputReceiver.OnStopDucking -= StopDucking;
-        InputReceiver.OnMovementUpdated -= ctx => moveValue = ctx;
-        PauseManager.OnPauseStateChanged -= ctx => isPaused = ctx;
+        InputReceiver.OnMovementUpdated -= SetMoveValue;
+        PauseManager.OnPauseStateChanged -= SetPaused;
+        FinishTrigger.OnFinishReached -= HandleFinish;
 
         HazardTriggerCheck.OnPlayerDeath -= HandleDeath;
         SlowDownTriggerCheck.OnSlowDown -= HandleSlowDown;
