@@ -12,9 +12,9 @@ public class ThemeMusicController : MonoBehaviour
     private bool isMusicPlaying = false;
 
     /// <summary>
-    /// Despite the name, this is the beat period in seconds: one beat every 0.8 s.
+    /// The beat period in seconds: one beat every 0.8 s.
     /// </summary>
-    private const float beatsEverySecond = 0.8f;
+    private const float secondsPerBeat = 0.8f;
 
     /// <summary>
     /// An action counts as on beat during the first 0.4 s of each 0.8 s period, so half of every
@@ -37,7 +37,7 @@ public class ThemeMusicController : MonoBehaviour
             elapsedTime += Time.deltaTime;
 
             // Example: at 2.0 s elapsed, 2.0 mod 0.8 gives 0.4, which is still inside the window.
-            float timeSinceLastBeat = Mathf.Repeat(elapsedTime, beatsEverySecond);
+            float timeSinceLastBeat = Mathf.Repeat(elapsedTime, secondsPerBeat);
 
             bool currentState = timeSinceLastBeat >= 0f && timeSinceLastBeat <= threshold;
 
@@ -91,7 +91,7 @@ public class ThemeMusicController : MonoBehaviour
 
         if (isMusicPlaying)
         {
-            float timeSinceLastBeat = Mathf.Repeat(elapsedTime, beatsEverySecond);
+            float timeSinceLastBeat = Mathf.Repeat(elapsedTime, secondsPerBeat);
 
             if (timeSinceLastBeat >= 0f && timeSinceLastBeat <= threshold)
             {
