@@ -25,11 +25,8 @@ public class HolyWater : MonoBehaviour
         // Endlosschleife für das Senden von Tropfen
         while (true)
         {
-            // Position des Spawn-Punkts fest zuweisen
-            Vector3 dropPosition = spawnPoint.position;
-            
             // Instanziiert einen Wassertropfen an der festgelegten Stelle
-            Instantiate(waterDropPrefab, dropPosition, Quaternion.identity);
+            Instantiate(waterDropPrefab, spawnPoint.position, Quaternion.identity);
 
             // Warte für die festgelegte Zeit, bevor der nächste Tropfen kommt
             yield return new WaitForSeconds(dropInterval);

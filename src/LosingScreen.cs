@@ -33,9 +33,8 @@ public class LosingScreen: MonoBehaviour
 
     public void RestartLevel()
     {
-        var currentScene = SceneManager.GetActiveScene();
         // Reloads the active scene by build index, which resets all scene state.
-        SceneManager.LoadScene(currentScene.buildIndex);
+        SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
 
     private void OnDestroy()

@@ -52,9 +52,8 @@ public class PauseManager : MonoBehaviour
         Time.timeScale = 0f;
         pauseMenu.SetActive(true);
 
-        Vector3 camPosition = Camera.main.transform.position;
         // The menu is moved to the camera so it appears on screen wherever the level has scrolled.
-        pauseMenu.transform.position = camPosition;
+        pauseMenu.transform.position = Camera.main.transform.position;
 
         Debug.Log("Paused!");
         OnPauseStateChanged?.Invoke(true);

@@ -303,11 +303,9 @@ public class PlayerController : MonoBehaviour
 
     private bool CanStandUp()
     {
-        Vector2 standSize = standCollider.size;
-
         // Checks the standing box upward against the ground layer; any hit means there is a
         // ceiling, so the player stays ducked.
-        RaycastHit2D hit = Physics2D.BoxCast(transform.position, standSize, 0, Vector2.up, castDistance, groundLayer);
+        RaycastHit2D hit = Physics2D.BoxCast(transform.position, standCollider.size, 0, Vector2.up, castDistance, groundLayer);
 
         return (hit.collider == null);
     }

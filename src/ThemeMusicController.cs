@@ -39,9 +39,7 @@ public class ThemeMusicController : MonoBehaviour
             // Example: at 2.0 s elapsed, 2.0 mod 0.8 gives 0.4, which is still inside the window.
             float timeSinceLastBeat = Mathf.Repeat(elapsedTime, secondsPerBeat);
 
-            bool currentState = timeSinceLastBeat >= 0f && timeSinceLastBeat <= threshold;
-
-            lastLogState = currentState;
+            lastLogState = timeSinceLastBeat >= 0f && timeSinceLastBeat <= threshold;
 
         }
     }

@@ -9,7 +9,6 @@ public class Timer
   /// </summary>
   public static void SetTimer(float time, Action action)
     {
-        var sequence = DOTween.Sequence();
-        sequence.PrependInterval(time).AppendCallback(() => action.Invoke());
+        DOTween.Sequence().PrependInterval(time).AppendCallback(() => action.Invoke());
     }
 }

@@ -33,10 +33,9 @@ public class WinningScreen : MonoBehaviour
 
     public void GoToNextLevel()
     {
-        var currentScene = SceneManager.GetActiveScene();
         // The next level is the next build index, so the scene order in the build settings sets
         // the level order.
-        SceneManager.LoadScene(currentScene.buildIndex + 1);
+        SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);
     }
 
     private void OnDestroy()
